@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using Xunit;
@@ -13,6 +14,8 @@ namespace VelleTro.Tests
         private const uint TASK_PREINSTALL = 1;
         private const uint TASK_INSTALL = 2;
         private const uint TASK_UNINSTALL = 3;
+        private const uint RETURN_CODE_SUCCESS = 1;
+        private const uint RETURN_CODE_ERROR = 3;
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "VelleTro.Tests." + Guid.NewGuid().ToString("N"));
 
@@ -23,6 +26,7 @@ namespace VelleTro.Tests
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("ProgramFiles(x86)", null);
             Directory.Delete(_folder, true);
         }
 
@@ -100,42 +104,19 @@ namespace VelleTro.Tests
             Write("CxPreInstall", "6");
             Assert.Equal("Failed to convert current package to UWP package", RunTask(TASK_PREINSTALL));
         }
-    }
-
-    // Starting the apps reads the ProgramFiles(x86) variable: these tests run one at a time.
-    public class StartAppTests : IDisposable
-    {
-        private const uint RETURN_CODE_SUCCESS = 1;
-        private const uint RETURN_CODE_ERROR = 3;
-
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "VelleTro.Tests." + Guid.NewGuid().ToString("N"));
-
-        public StartAppTests()
-        {
-            Directory.CreateDirectory(_folder);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("ProgramFiles(x86)", null);
-            Directory.Delete(_folder, true);
-        }
 
         // An app that leaves a file "<name>.started" beside itself.
         private void WriteApp(string name)
         {
             string path = Path.Combine(_folder, name);
             File.WriteAllText(path, "#!/bin/sh\ntouch \"$0.started\"\n");
-            System.Diagnostics.Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
+            Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
         }
 
         // DoStartApp as MainWindow calls it when the flag file is there.
         private uint StartApps()
         {
-            ZenvoRioLib lib = new ZenvoRioLib();
-            lib._InstalledPath = _folder;
-            lib._ZenvoRioLibINI = _folder + "\\ZenvoRioLib.ini";
-            return lib.DoStartApp();
+            return Lib().DoStartApp();
         }
 
         private bool Started(string name)
@@ -153,7 +134,7 @@ namespace VelleTro.Tests
         {
             WriteApp("a.sh");
             WriteApp("b.sh");
-            File.WriteAllText(Path.Combine(_folder, "ZenvoRioLib.ini"), "START_APP = a.sh b.sh ; comment\n");
+            Write("ZenvoRioLib.ini", "START_APP = a.sh b.sh ; comment\n");
 
             Assert.Equal(RETURN_CODE_SUCCESS, StartApps());
             Assert.True(Started("a.sh"));
@@ -164,7 +145,7 @@ namespace VelleTro.Tests
         public void Takes_START_APP64_on_64_bit_Windows()
         {
             WriteApp("b.sh");
-            File.WriteAllText(Path.Combine(_folder, "ZenvoRioLib.ini"), "START_APP = a.sh\nSTART_APP64 = b.sh\n");
+            Write("ZenvoRioLib.ini", "START_APP = a.sh\nSTART_APP64 = b.sh\n");
             Environment.SetEnvironmentVariable("ProgramFiles(x86)", "C:\\Program Files (x86)");
 
             Assert.Equal(RETURN_CODE_SUCCESS, StartApps());
@@ -176,7 +157,7 @@ namespace VelleTro.Tests
         {
             Assert.Equal(RETURN_CODE_ERROR, StartApps());
 
-            File.WriteAllText(Path.Combine(_folder, "ZenvoRioLib.ini"), "START_APP = a.sh\n");
+            Write("ZenvoRioLib.ini", "START_APP = a.sh\n");
             Assert.Equal(RETURN_CODE_ERROR, StartApps());
         }
     }
