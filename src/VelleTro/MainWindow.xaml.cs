@@ -104,8 +104,6 @@ namespace VelleTro
                     ThreadStart start = new ThreadStart(_ZenvoRioLib.WorkerMethod);
                     // Create the thread and assign a param.
                     Thread thread = new Thread(start);
-                    // Start the thread.
-                    thread.Start();
 
                     // Display progress bar window
                     String strMessage = _Localization._progressbar_caption;
@@ -119,6 +117,8 @@ namespace VelleTro
                         }
                     }
                     pbw = new ProgressBarWindow(strMessage);
+                    // Start the thread once pbw is set, so OnWorkerMethodComplete can close it.
+                    thread.Start();
                     pbw.ShowDialog();
                 }
             }
