@@ -120,21 +120,21 @@ namespace ZenvoRioLibrary
         public string _SupportedSSIDs = null;
 
         /// <summary>
-        /// ZenvoRioLibrary Constructor, get installed path and verfiy if "CxUIULIB32.dll"
-        /// exists, if not exists, do not invokes CxUIST Library APIs to install.
+        /// ZenvoRioLibrary Constructor, get installed path and verfiy if "ZenvoRioLib32.dll"
+        /// exists, if not exists, do not invokes ZenvoRioLib APIs to install.
         /// </summary>
         public ZenvoRioLib()
         {
             try
             {
-                string KernelFileName = "";
+                string ZenvoRioLibFileName = "";
                 string FlagFileName = "";
 
                 _InstalledPath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
                 _ZenvoRioLibINI = _InstalledPath + "\\ZenvoRioLib.ini";
-                KernelFileName = _InstalledPath + "\\" + _ZenvoRioLibFile;
+                ZenvoRioLibFileName = _InstalledPath + "\\" + _ZenvoRioLibFile;
                 // check if "ZenvoRioLib32.dll" file exists in same bin path of ZenvoRioInstall process
-                _isZenvoRioLibFileExist = File.Exists(KernelFileName);
+                _isZenvoRioLibFileExist = File.Exists(ZenvoRioLibFileName);
 
                 string[] CmdArgs = Environment.GetCommandLineArgs();
                 if ((CmdArgs != null) && (CmdArgs.Length > 1))
@@ -254,8 +254,8 @@ namespace ZenvoRioLibrary
             {
                 int iBufferSize;
                 byte[] SupportedSSIDs = new byte[10000];
-                MemSet(System.Runtime.InteropServices.GCHandle.Alloc(SupportedSSIDs,
-                    System.Runtime.InteropServices.GCHandleType.Pinned).AddrOfPinnedObject(), 0, SupportedSSIDs.Length);
+                MemSet(GCHandle.Alloc(SupportedSSIDs,
+                    GCHandleType.Pinned).AddrOfPinnedObject(), 0, SupportedSSIDs.Length);
                 iBufferSize = 0;
 
                 ret = GetSupportedSSIDs(_InstalledPath, ref SupportedSSIDs[0], ref iBufferSize);
@@ -310,7 +310,7 @@ namespace ZenvoRioLibrary
             int iPos;
             IntPtr ptr = IntPtr.Zero;
             bool exist = false;
-            string testString = null;
+            string FullAppPath = null;
             string folder = null;
             string FullAppName = String.Empty;
             string FullAppName64 = String.Empty;
@@ -366,7 +366,7 @@ namespace ZenvoRioLibrary
                     }
                     if (!String.IsNullOrEmpty(StartAppExec))
                     {
-                        testString = null;
+                        FullAppPath = null;
                         Apps = StartAppExec.Split(new char[] { ' ' });
                         foreach (string App in Apps)
                         {
@@ -381,10 +381,10 @@ namespace ZenvoRioLibrary
                                 {
                                     folder = _InstalledPath + "\\";
                                 }
-                                testString = folder + FullAppName;
+                                FullAppPath = folder + FullAppName;
                                 try
                                 {
-                                    exist = File.Exists(testString);
+                                    exist = File.Exists(FullAppPath);
                                 }
                                 catch (Exception)
                                 {
@@ -392,7 +392,7 @@ namespace ZenvoRioLibrary
                                 }
                                 if (exist)
                                 {
-                                    AppsToStart[i++] = testString;
+                                    AppsToStart[i++] = FullAppPath;
                                 }
                             }
                         }
@@ -418,10 +418,8 @@ namespace ZenvoRioLibrary
         public uint DoStartApp()
         {
             IntPtr ptr = IntPtr.Zero;
-            string [] AppsToStart;
-            string[] temp = new string[10];
+            string [] AppsToStart = new string[10];
             uint rc;
-            AppsToStart = temp;
             rc = RETURN_CODE_ERROR;
             try
             {
