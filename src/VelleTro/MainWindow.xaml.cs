@@ -30,8 +30,7 @@ namespace VelleTro
             string path = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
             String[] names = path.Split('\\');
             String appName = names[names.Length - 1];
-            Mutex mutex = null;
-            mutex = new Mutex(false, appName);
+            Mutex mutex = new Mutex(false, appName);
             Semaphore semaphore = null;
             try
             {
